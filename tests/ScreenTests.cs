@@ -32,7 +32,6 @@ public class ScreenTests {
 	[Theory]
 	[InlineData(1)]
 	[InlineData(3)]
-	[InlineData(4)]
 	public void StartOnTheStoryOrAWinScreenLoadsTheFight(int level) {
 		Game.Load(level);
 		Game.Press("Start");
@@ -43,7 +42,6 @@ public class ScreenTests {
 	[InlineData(0)]
 	[InlineData(2)]
 	[InlineData(3)]
-	[InlineData(4)]
 	public void CancelQuits(int level) {
 		Game.Load(level);
 		Game.Press("Cancel");

@@ -68,10 +68,8 @@ namespace UnityEngine {
 
 	public struct Quaternion {
 
-		public float x, y, z, w;
-
 		public static Quaternion identity {
-			get { return new Quaternion { w = 1 }; }
+			get { return new Quaternion(); }
 		}
 	}
 
@@ -155,10 +153,8 @@ namespace UnityEngine {
 
 	public struct Color {
 
-		public float r, g, b, a;
-
 		public static Color cyan {
-			get { return new Color { g = 1, b = 1, a = 1 }; }
+			get { return new Color(); }
 		}
 	}
 

@@ -40,7 +40,7 @@ namespace UnityEngine {
 			copy.transform.rotation = rotation;
 			copy.transform.localScale = source.transform.localScale;
 			foreach (Component component in source.components) {
-				copy.Attach(component.Copy());
+				copy.Attach((Component)component.MemberwiseClone());
 			}
 			return copy;
 		}
@@ -134,10 +134,6 @@ namespace UnityEngine {
 		public T GetComponent<T>() where T : Component {
 			return gameObject.GetComponent<T>();
 		}
-
-		internal virtual Component Copy() {
-			return (Component)MemberwiseClone();
-		}
 	}
 
 	public class Behaviour : Component {
@@ -161,12 +157,6 @@ namespace UnityEngine {
 
 		internal void Call(string methodName) {
 			GetType().GetMethod(methodName, Methods, null, Type.EmptyTypes, null)?.Invoke(this, Methods, null, null, null);
-		}
-
-		internal override Component Copy() {
-			MonoBehaviour copy = (MonoBehaviour)base.Copy();
-			copy.started = false;
-			return copy;
 		}
 	}
 
