@@ -52,6 +52,7 @@ public class PlayerLogic : MonoBehaviour
 	bool isDead;
 	public GameObject bloodSplatter;
 	Vector2 startingPos;
+	float startingMoveSpeed;
 	float respawnTimer = 2;
 
 	bool isHurt;
@@ -135,6 +136,7 @@ public class PlayerLogic : MonoBehaviour
 		renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 
 		startingPos = new Vector2 (transform.position.x, transform.position.y);
+		startingMoveSpeed = moveSpeed;
 
 		Cam = GameObject.Find ("Main_Camera");
 		originalCamPos = Cam.transform.position;
@@ -189,7 +191,7 @@ public class PlayerLogic : MonoBehaviour
 		controller.Move (velocity * Time.deltaTime);
 
 		// While dead, speed and jump are zeroed; the alive branch puts them back, with move speed
-		// fixed at 6 whatever the inspector value.
+		// at the value it had at Start.
 		if (isDead) 
 		{
 			Respawn ();
@@ -203,7 +205,7 @@ public class PlayerLogic : MonoBehaviour
 			AnimationTransitions (targetVelocityX);
 			respawnTimer = 2;
 
-			moveSpeed = 6;
+			moveSpeed = startingMoveSpeed;
 			jumpVelocity = Mathf.Abs (gravity) * timeToJumpApex;
 
 		}
@@ -370,7 +372,7 @@ public class PlayerLogic : MonoBehaviour
 			}
 		}
 		
-		if(Input.GetAxisRaw(dodge) == 0 || !Input.GetButtonDown(kbDodge))
+		if(Input.GetAxisRaw(dodge) == 0 && !Input.GetButtonDown(kbDodge))
 		{
 			axisInUse = false;
 		}
@@ -464,7 +466,6 @@ public class PlayerLogic : MonoBehaviour
 		if (isDead) 
 		{
 			anim.SetBool("isDead", true);
-			PlayShake();
 		} 
 		
 		else 
@@ -549,9 +550,9 @@ public class PlayerLogic : MonoBehaviour
 	{
 		if (canPickUp) 
 		{
-			// Either a keyboard down press or the stick below -0.8 with attack picks up; && binds
-			// tighter than ||, so the pickedUp check applies only to the stick case.
-			if (Input.GetAxis (kbVertical) < 0 && Input.GetButtonDown (attack) || Input.GetAxis (vertical) < -0.8f && Input.GetButtonDown (attack) && pickedUp == false) 
+			// Either a keyboard down press or the stick below -0.8 with attack picks up, unless
+			// already carrying.
+			if ((Input.GetAxis (kbVertical) < 0 && Input.GetButtonDown (attack) || Input.GetAxis (vertical) < -0.8f && Input.GetButtonDown (attack)) && pickedUp == false) 
 			{
 				AudioSource.PlayClipAtPoint(pickUpSound, Cam.transform.position, 0.3f);
 				pickedUp = true;
@@ -645,6 +646,7 @@ public class PlayerLogic : MonoBehaviour
 			isDead = true;
 			deathSound.Play();
 			deathSound2.Play();
+			PlayShake();
 			
 			var splat = Instantiate (bloodSplatter, this.transform.position, this.transform.rotation) as GameObject;
 			Destroy (splat, 15f);

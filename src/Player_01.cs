@@ -50,6 +50,7 @@ public class Player_01 : MonoBehaviour {
 	bool isDead;
 	float respawnTimer = 2.0f;
 	Vector2 startingPos;
+	float startingMoveSpeed;
 	bool isHurt;
 	
 	//Picking up/Throwing
@@ -87,6 +88,7 @@ public class Player_01 : MonoBehaviour {
 		renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 		// Spawn point is captured once here and reused on every respawn.
 		startingPos = new Vector2(transform.position.x, transform.position.y);
+		startingMoveSpeed = moveSpeed;
 
 	}
 	
@@ -135,8 +137,8 @@ public class Player_01 : MonoBehaviour {
 
 
 
-		// While dead, speed and jump are zeroed; leaving death restores 6 and the derived jump
-		// velocity and resets the respawn countdown to 2 seconds.
+		// While dead, speed and jump are zeroed; leaving death restores the starting move speed and
+		// the derived jump velocity and resets the respawn countdown to 2 seconds.
 		if(isDead) {
 			Respawn();
 			moveSpeed = 0;
@@ -145,7 +147,7 @@ public class Player_01 : MonoBehaviour {
 			Dodge(velocity);
 			AnimationTransitions(targetVelocityX);
 			respawnTimer = 2.0f;
-			moveSpeed = 6;
+			moveSpeed = startingMoveSpeed;
 			jumpVelocity = Mathf.Abs(gravity) * timeToJumpApex;
 		}
 		
@@ -259,7 +261,7 @@ public class Player_01 : MonoBehaviour {
             }
         }
 
-        if(Input.GetAxisRaw("Dodge_01") == 0 || !Input.GetButtonDown("KB_Dodge_01"))
+        if(Input.GetAxisRaw("Dodge_01") == 0 && !Input.GetButtonDown("KB_Dodge_01"))
         {
             axisInUse = false;
         }
@@ -386,8 +388,8 @@ public class Player_01 : MonoBehaviour {
 	void PickUp(Vector2 velocity){
 		
 		if(canPickUp == true){
-			// && binds tighter than ||, so the pickedUp check applies only to the stick branch.
-			if(Input.GetAxis("KB_Vertical_01") < 0 && Input.GetButtonDown("Attack_01") || Input.GetAxis("LS_Vertical_01") < -0.8f && Input.GetButtonDown("Attack_01") && pickedUp == false){
+			// Keyboard down or the stick below -0.8 with Attack picks up, unless already carrying.
+			if((Input.GetAxis("KB_Vertical_01") < 0 && Input.GetButtonDown("Attack_01") || Input.GetAxis("LS_Vertical_01") < -0.8f && Input.GetButtonDown("Attack_01")) && pickedUp == false){
 				AudioSource.PlayClipAtPoint(pickUpSound, Cam.transform.position, 0.3f);
 				pickedUp = true;
 			}

@@ -49,6 +49,7 @@ public class Player_02 : MonoBehaviour {
 	bool isDead;
 	float respawnTimer = 2.0f;
 	Vector2 startingPos;
+	float startingMoveSpeed;
 	bool isHurt;
 	
 	//Picking up/Throwing
@@ -78,6 +79,7 @@ public class Player_02 : MonoBehaviour {
 		
 		renderer.shadowCastingMode = UnityEngine.Rendering.ShadowCastingMode.On;
 		startingPos = new Vector2(transform.position.x, transform.position.y);
+		startingMoveSpeed = moveSpeed;
 		
 	}
 	
@@ -147,7 +149,7 @@ public class Player_02 : MonoBehaviour {
 			Dodge(velocity);
 			AnimationTransitions(targetVelocityX);
 			respawnTimer = 2.0f;
-			moveSpeed = 6;
+			moveSpeed = startingMoveSpeed;
 			jumpVelocity = Mathf.Abs(gravity) * timeToJumpApex;
 		}
 		

@@ -92,6 +92,15 @@ public class FighterTests {
 		Game.Run(40);
 		Game.Press("KB_Dodge_01");
 		Assert.Equal(10, one.velocity.x);
+		Game.Run(50);
+		Input.SetAxis("Dodge_01", 1);
+		Game.Run(50);
+		Assert.Equal(0, one.velocity.x);
+		Input.SetAxis("Dodge_01", 0);
+		Game.Run(1);
+		Input.SetAxis("Dodge_01", 1);
+		Game.Run(1);
+		Assert.Equal(10, one.velocity.x);
 	}
 
 	[Fact]
