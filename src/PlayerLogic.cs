@@ -201,7 +201,7 @@ public class PlayerLogic : MonoBehaviour
 
 		else 
 		{
-			Dodge ((Vector2)velocity);
+			Dodge (velocity);
 			AnimationTransitions (targetVelocityX);
 			respawnTimer = 2;
 
@@ -210,7 +210,7 @@ public class PlayerLogic : MonoBehaviour
 
 		}
 
-		PickUp ((Vector2)velocity);
+		PickUp (velocity);
 
 		Death ();
 	}
@@ -648,7 +648,7 @@ public class PlayerLogic : MonoBehaviour
 			deathSound2.Play();
 			PlayShake();
 			
-			var splat = Instantiate (bloodSplatter, this.transform.position, this.transform.rotation) as GameObject;
+			var splat = Instantiate (bloodSplatter, this.transform.position, this.transform.rotation);
 			Destroy (splat, 15f);
 			
 			deathOneShot = true;

@@ -169,10 +169,9 @@ public class Player_01 : MonoBehaviour {
 			input = new Vector2(Input.GetAxisRaw("KB_Horizontal_01"), Input.GetAxisRaw("KB_Vertical_01"));
 		}
 		
-		int i = 1;
 		// Stick movement past 0.2 switches to the gamepad; a keyboard direction press switches
 		// back.
-		if(Mathf.Abs(Input.GetAxis("LS_Horizontal_0" + i)) > 0.2f || Mathf.Abs(Input.GetAxis("LS_Vertical_0" + i)) > 0.2f){
+		if(Mathf.Abs(Input.GetAxis("LS_Horizontal_01")) > 0.2f || Mathf.Abs(Input.GetAxis("LS_Vertical_01")) > 0.2f){
 			P1ControllerInUse = true;
 		}
 		if(Input.GetButtonDown("KB_Horizontal_01")){
@@ -270,7 +269,7 @@ public class Player_01 : MonoBehaviour {
         if(dodgingCooldown <= 0) { dodgingCooldown = 0; }
         // Dodge drives the Rigidbody2D velocity at 10 units per second, separate from Controller2D
         // movement.
-        if(dodging == true) { GetComponent<Rigidbody2D>().velocity = new Vector2((float)facing * 10f, velocity.y); dodgingTimer -= Time.deltaTime; }
+        if(dodging == true) { GetComponent<Rigidbody2D>().velocity = new Vector2(facing * 10f, velocity.y); dodgingTimer -= Time.deltaTime; }
         if(dodgingTimer < 0) { dodging = false; lockDir = false; dodgingTimer = 0; GetComponent<Rigidbody2D>().velocity = new Vector2(0, 0); }
     }
 	
