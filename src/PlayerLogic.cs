@@ -377,10 +377,7 @@ public class PlayerLogic : MonoBehaviour
 			axisInUse = false;
 		}
 		
-		if(dodgingCooldown <= dodgingCooldown)
-		{
-			dodgingCooldown -= Time.deltaTime;
-		}
+		dodgingCooldown -= Time.deltaTime;
 		
 		if(dodgingCooldown <= 0)
 		{
@@ -516,10 +513,7 @@ public class PlayerLogic : MonoBehaviour
 			AudioSource.PlayClipAtPoint(attackSound, Cam.transform.position, 0.1f);
 		}
 		
-		if(attackCooldown <= attackCooldown)
-		{
-			attackCooldown -= Time.deltaTime;
-		}
+		attackCooldown -= Time.deltaTime;
 		
 		if(attackCooldown <= 0)
 		{

@@ -265,7 +265,7 @@ public class Player_01 : MonoBehaviour {
             axisInUse = false;
         }
 
-        if(dodgingCooldown > dodgingCooldown) { } else { dodgingCooldown -= Time.deltaTime; }
+        dodgingCooldown -= Time.deltaTime;
         if(dodgingCooldown <= 0) { dodgingCooldown = 0; }
         // Dodge drives the Rigidbody2D velocity at 10 units per second, separate from Controller2D
         // movement.
@@ -364,7 +364,7 @@ public class Player_01 : MonoBehaviour {
 			AudioSource.PlayClipAtPoint(attackSound, Cam.transform.position, 0.1f);
 		}
 		
-		if (attackCooldown > attackCooldown) { } else { attackCooldown -= Time.deltaTime;}
+		attackCooldown -= Time.deltaTime;
 		if (attackCooldown <= 0) { attackCooldown = 0; }
 		
 		if(attacking == true){

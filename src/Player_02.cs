@@ -232,7 +232,7 @@ public class Player_02 : MonoBehaviour {
 			axisInUse = false;
 		}
 		
-		if(dodgingCooldown > dodgingCooldown) { } else { dodgingCooldown -= Time.deltaTime; }
+		dodgingCooldown -= Time.deltaTime;
 		if(dodgingCooldown <= 0) { dodgingCooldown = 0; }
 
 		if(dodging == true) { GetComponent<Rigidbody2D>().velocity = new Vector2(facing * 10f, velocity.y); dodgingTimer -= Time.deltaTime; }
@@ -319,7 +319,7 @@ public class Player_02 : MonoBehaviour {
 			attackCooldown = attackTimer + 0.3f;
 		}
 		
-		if (attackCooldown > attackCooldown) { } else { attackCooldown -= Time.deltaTime;}
+		attackCooldown -= Time.deltaTime;
 		if (attackCooldown <= 0) { attackCooldown = 0; }
 		
 		if(attacking == true){
