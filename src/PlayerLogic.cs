@@ -77,7 +77,7 @@ public class PlayerLogic : MonoBehaviour
 	string kbDodge;
 	string attack;
 	string playerDead;
-	string playerCollider;
+	string rivalAttackCollider;
 
 	public AudioClip attackSound;
 	public AudioClip jumpSound;
@@ -105,7 +105,7 @@ public class PlayerLogic : MonoBehaviour
 			kbDodge = "KB_Dodge_01";
 			attack = "Attack_01";
 			playerDead = "Player_02_Dead";
-			playerCollider = "AttackCollider_02";
+			rivalAttackCollider = "AttackCollider_02";
 		}
 		
 		else
@@ -119,7 +119,7 @@ public class PlayerLogic : MonoBehaviour
 			kbDodge = "KB_Dodge_02";
 			attack = "Attack_02";
 			playerDead = "Player_01_Dead";
-			playerCollider = "AttackCollider_01";
+			rivalAttackCollider = "AttackCollider_01";
 		}
 
 		controller = GetComponent<Controller2D> ();
@@ -635,7 +635,7 @@ public class PlayerLogic : MonoBehaviour
 
 		// Touching the rival's attack collider kills this fighter and spawns blood that is
 		// destroyed after 15 seconds.
-		if (other.gameObject.tag == playerCollider) 
+		if (other.gameObject.tag == rivalAttackCollider) 
 		{
 			isDead = true;
 			deathSound.Play();

@@ -185,7 +185,7 @@ public class Player_01 : MonoBehaviour {
 	
 	void AnimationTransitions(float targetVelocityX){
 		bool grounded = controller.collisionInfo.below;
-		float direction = Mathf.Sign(velocity.y);
+		float yVelSign = Mathf.Sign(velocity.y);
 		
 		// lockDir keeps facing fixed during a dodge or attack.
 		if(targetVelocityX > 0 && lockDir == false){
@@ -226,7 +226,7 @@ public class Player_01 : MonoBehaviour {
 		
 		
 		// Sign of 0 is 1 in Unity, so only a negative vertical speed counts as falling.
-		if(direction == -1 && grounded == false){
+		if(yVelSign == -1 && grounded == false){
 			anim.SetBool ("isFalling", true);	
 		} else {
 			anim.SetBool ("isFalling", false);	

@@ -158,7 +158,7 @@ public class Player_02 : MonoBehaviour {
 	void AnimationTransitions(float targetVelocityX){
 		
 		bool grounded = controller.collisionInfo.below;
-		float direction = Mathf.Sign(velocity.y);
+		float yVelSign = Mathf.Sign(velocity.y);
 		
 		// Facing is inverted versus Player_01, so this sprite's default scale faces left.
 		if(targetVelocityX > 0 && lockDir == false){
@@ -200,7 +200,7 @@ public class Player_02 : MonoBehaviour {
 		}
 		
 		
-		if(direction == -1 && grounded == false){
+		if(yVelSign == -1 && grounded == false){
 			anim.SetBool ("isFalling", true);	
 		} else {
 			anim.SetBool ("isFalling", false);	
